@@ -60,7 +60,7 @@ public class ButtonMenu : MonoBehaviour {
 					
 					if(curPanel == 0)
 					{
-						if(Player._premiumLvl >= Player.premiumlvls.AstroBoy)
+						if(Player._premiumLvl >= Player.PremiumContent.Upgrade_1)
 						{
 							UIPanel lineColorButtons = GameObject.Find("SubPanelLineColor").GetComponent<UIPanel>();
 							foreach(Transform child in lineColorButtons.transform)

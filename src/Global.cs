@@ -1,5 +1,4 @@
 using UnityEngine;
-using PLATFORM;
 
 /// <summary>
 /// Keeps the build edition, the store links and the new-or-continue flag in statics, so every scene

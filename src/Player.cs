@@ -470,7 +470,7 @@ public class Player : MonoBehaviour {
 				/* if nothing saved and start game, paid versions get 1000 coins */
 				if(Global._currentVersion == Global.BuildVersion.AmazonDroidPaid ||
 					Global._currentVersion == Global.BuildVersion.AndroidPaid ||
-					Global._currentVersion == Global.BuildVersion.iOS_Paid) {
+					Global._currentVersion == Global.BuildVersion.iOSPaid) {
 					
 					curCoins = 1000;
 				}
