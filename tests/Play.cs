@@ -1,5 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
+using System.Reflection;
 using UnityEngine;
 using UnityPlayer;
 using Xunit;
@@ -12,16 +16,35 @@ using Xunit;
 /// </summary>
 public static class Play {
 	static string saveDir;
+	static readonly Dictionary<FieldInfo, object> initial = new Dictionary<FieldInfo, object>();
+
+	// The game's statics as a new process has them, taken before any test runs.
+	[ModuleInitializer]
+	internal static void TakeInitialStatics() {
+		foreach (Type t in typeof(Player).Assembly.GetTypes()) {
+			RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
+				if (!f.IsLiteral && !f.IsInitOnly) {
+					initial[f] = Copy(f.GetValue(null));
+				}
+			}
+		}
+	}
+
+	static object Copy(object v) {
+		if (v is ICloneable && !(v is string)) {
+			return ((ICloneable)v).Clone();
+		}
+		return v is IList ? Activator.CreateInstance(v.GetType(), v) : v;
+	}
 
 	public static void Launch(bool keepSave = false) {
 		if (!keepSave || saveDir == null) {
 			saveDir = Path.Combine(Path.GetTempPath(), "tilegame-test-" + Guid.NewGuid().ToString("N"));
 		}
 		Environment.SetEnvironmentVariable("PLAYER_SAVE_DIR", saveDir);
-		foreach (Type t in typeof(Player).Assembly.GetTypes()) {
-			if (t.TypeInitializer != null) {
-				t.TypeInitializer.Invoke(null, null);
-			}
+		foreach (KeyValuePair<FieldInfo, object> f in initial) {
+			f.Key.SetValue(null, Copy(f.Value));
 		}
 		Host.Launch();
 	}
@@ -50,6 +73,20 @@ public static class Play {
 
 	public static bool Showing(string panel) {
 		return Get<UIPanel>(panel).showing;
+	}
+
+	// The value on the stats list's row of that name.
+	public static string Stat(string name) {
+		foreach (GameObject g in Engine.scene) {
+			if (g.name == "TextStatName" && g.GetComponent<SpriteText>().Text == name) {
+				foreach (Transform t in g.transform.parent) {
+					if (t.name == "TextStatValue") {
+						return t.GetComponent<SpriteText>().Text;
+					}
+				}
+			}
+		}
+		return null;
 	}
 
 	// The board's tile types by id, as show prints them.

@@ -40,7 +40,7 @@ namespace UnityPlayer {
 					output = words.Length == 2 ? Tap(words[1]) : "usage: tap NAME\n";
 					break;
 				case "drag":
-					output = Drag(words);
+					output = Drag(new List<string>(words).GetRange(1, words.Length - 1));
 					break;
 				case "wait":
 					if (words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
@@ -67,12 +67,12 @@ namespace UnityPlayer {
 		}
 
 		// A finger goes down on the first tile, moves across the others and lifts on the last.
-		static string Drag(string[] words) {
+		public static string Drag(List<string> ids) {
 			List<Vector2> points = new List<Vector2>();
-			for (int i = 1; i < words.Length; i++) {
+			foreach (string word in ids) {
 				int id;
-				if (!int.TryParse(words[i], out id) || id < 1 || id > 25 || Engine.loadedLevel != 1 || GameBoard.tiles[id - 1] == null)
-					return "no board tile " + words[i] + "\n";
+				if (!int.TryParse(word, out id) || id < 1 || id > 25 || Engine.loadedLevel != 1 || GameBoard.tiles[id - 1] == null)
+					return "no board tile " + word + "\n";
 				Vector3 p = GameBoard.tiles[id - 1].transform.position;
 				points.Add(new Vector2(p.x + Screen.width / 2f, p.y + Screen.height / 2f));
 			}
