@@ -999,6 +999,9 @@ public class Player : MonoBehaviour {
 		foreach(GameObject v in vils) {
 			DestroyObject(v);
 		}
+		// Destroy takes effect at the end of the frame, so the slots are emptied here for
+		// CreateVillagersForLevel to fill them again.
+		System.Array.Clear(Top_Panel.villagers, 0, Top_Panel.villagers.Length);
 		GameObject[] mins = GameObject.FindGameObjectsWithTag("Minion");
 		foreach(GameObject m in mins) {
 			DestroyObject(m);
