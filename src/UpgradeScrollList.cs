@@ -18,6 +18,18 @@ public class UpgradeScrollList : MonoBehaviour
 	void Start()
 	{
 		_list = list;
+		foreach (GameObject item in list.sceneItems)
+			foreach (Transform child in item.transform)
+				child.GetComponent<UIButton>().AddValueChangedDelegate(BuyRow);
+	}
+
+	/// <summary>
+	/// A tapped row hands its price to the confirm dialog, which buys it.
+	/// </summary>
+	void BuyRow(IUIObject obj)
+	{
+		Player.UpgradeData = (Hashtable)obj.Data;
+		GameObject.Find("PanelConfirm").GetComponent<UIPanel>().BringIn();
 	}
 
 	public void CheckUpgrades()

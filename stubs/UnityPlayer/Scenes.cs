@@ -267,6 +267,7 @@ namespace UnityPlayer {
 			for (int i = 0; i < rows.Length; i++) {
 				GameObject row = Obj("Row" + rows[i][0], shopList.gameObject, 0, -60 * i);
 				UIButton buy = Control<UIButton>(rows[i][0], row, 0, 0, null, null);
+				buy.controlIsEnabled = false;
 				buy.spriteText = Text("textUpgradeName", rows[i][1], buy.gameObject, -100, 0);
 				Text("textUpgradeBuy", string.Empty, buy.gameObject, 100, 0);
 				shopList.sceneItems.Add(row);
