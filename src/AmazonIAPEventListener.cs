@@ -103,11 +103,18 @@ public class AmazonIAPEventListener : MonoBehaviour
 						}
 					}
 					listitem.Data = item.sku;
+					listitem.AddValueChangedDelegate(BuyItem);
 					listitem.controlIsEnabled = true;
 					Debug.Log("Item added: " + item.title + "   -------------------- " + item.price);
 				}
 			}
 		}
+	}
+	
+	// A tapped row asks the store to buy its sku.
+	private void BuyItem(IUIObject obj)
+	{
+		AmazonIAP.initiatePurchaseRequest((string)obj.Data);
 	}
 	
 	private void purchaseFailedEvent()

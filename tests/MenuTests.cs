@@ -4,12 +4,7 @@ using Xunit;
 
 public class MenuTests {
 	static string Price(string row) {
-		foreach (Transform t in GameObject.Find(row).transform) {
-			if (t.name == "textUpgradeBuy") {
-				return t.GetComponent<SpriteText>().PlainText;
-			}
-		}
-		return null;
+		return Play.ChildText(GameObject.Find(row), "textUpgradeBuy");
 	}
 
 	static bool Enabled(string control) {

@@ -16,6 +16,8 @@ using Xunit;
 /// </summary>
 public static class Play {
 	static string saveDir;
+	// What the program printed since the last launch.
+	public static StringWriter Output;
 	static readonly Dictionary<FieldInfo, object> initial = new Dictionary<FieldInfo, object>();
 
 	// The game's statics as a new process has them, taken before any test runs.
@@ -46,6 +48,8 @@ public static class Play {
 		foreach (KeyValuePair<FieldInfo, object> f in initial) {
 			f.Key.SetValue(null, Copy(f.Value));
 		}
+		Output = new StringWriter();
+		Console.SetOut(Output);
 		Host.Launch();
 	}
 
@@ -75,18 +79,20 @@ public static class Play {
 		return Get<UIPanel>(panel).showing;
 	}
 
-	// The value on the stats list's row of that name.
-	public static string Stat(string name) {
-		foreach (GameObject g in Engine.scene) {
-			if (g.name == "TextStatName" && g.GetComponent<SpriteText>().Text == name) {
-				foreach (Transform t in g.transform.parent) {
-					if (t.name == "TextStatValue") {
-						return t.GetComponent<SpriteText>().Text;
-					}
-				}
+	// The text of the child of that name.
+	public static string ChildText(GameObject parent, string child) {
+		foreach (Transform t in parent.transform) {
+			if (t.name == child) {
+				return t.GetComponent<SpriteText>().PlainText;
 			}
 		}
 		return null;
+	}
+
+	// The value on the stats list's row of that name.
+	public static string Stat(string name) {
+		GameObject row = Engine.scene.Find(g => g.name == "TextStatName" && g.GetComponent<SpriteText>().Text == name);
+		return row == null ? null : ChildText(row.transform.parent.gameObject, "TextStatValue");
 	}
 
 	// The board's tile types by id, as show prints them.
