@@ -5,19 +5,10 @@ using Xunit;
 
 public class LevelTests {
 	static void ContinueAt(int level, int highlevel) {
-		Play.Launch();
-		PlayerPrefs.SetInt("level", level);
-		PlayerPrefs.SetInt("highlevel", highlevel);
-		PlayerPrefs.Flush();
-		Play.Launch(true);
+		Play.LaunchWithSave(level, highlevel);
 		Play.Do("tap btnContinue");
 	}
 
-	// Every villager left flees, as minions make them.
-	static void ScareAllVillagers() {
-		Top_Panel.VillagersRunAway(Top_Panel.num_villagers);
-		Play.Do("wait 0");
-	}
 
 	[Fact]
 	public void MinionButtonWaitsForTheFillThenScaresFourVillagers() {
@@ -40,7 +31,7 @@ public class LevelTests {
 		Play.NewGame();
 		string[] options = { "Health", "Coins", "Defense" };
 		for (int i = 0; i < 3; i++) {
-			ScareAllVillagers();
+			Play.ScareAllVillagers();
 			Assert.True(Play.Showing("PanelVictory"));
 			Assert.True(Play.Get<UIStateToggleBtn>("BtnNextLevel").controlIsEnabled);
 			Assert.False(Play.Get<UIStateToggleBtn>("btnMinion").controlIsEnabled);
@@ -59,7 +50,7 @@ public class LevelTests {
 	[Fact]
 	public void WinningLevelOneShowsTheLevelTwoTip() {
 		Play.NewGame();
-		ScareAllVillagers();
+		Play.ScareAllVillagers();
 		Play.Do("tap btnUpgradeDefense", "tap BtnNextLevel");
 		Assert.Equal("Level 2", Play.Text("TextLvl"));
 		Assert.Equal("Farmers: 20", Play.Text("TextVillager"));
@@ -70,7 +61,7 @@ public class LevelTests {
 	[Fact]
 	public void ReplayingALowerLevelGivesNoBonus() {
 		ContinueAt(3, 5);
-		ScareAllVillagers();
+		Play.ScareAllVillagers();
 		Assert.True(Play.Showing("PanelVictoryNoBonus"));
 		Assert.False(Play.Showing("PanelVictory"));
 		Play.Do("tap BtnNextLevelNoBonus");
@@ -82,11 +73,12 @@ public class LevelTests {
 	[Fact]
 	public void WinningTheFinalLevelShowsTheEndAndReturnsToTheTitle() {
 		ContinueAt(69, 69);
-		ScareAllVillagers();
+		Play.ScareAllVillagers();
 		Assert.True(Play.Showing("PanelEnd"));
+		Player.curCoins = 777;
 		Play.Do("tap BtnTitle");
 		Assert.Equal(0, Engine.loadedLevel);
-		Assert.Equal(69, PlayerPrefs.GetInt("level"));
+		Assert.Equal(777, PlayerPrefs.GetInt("curCoins"));
 	}
 
 	[Fact]
@@ -113,7 +105,7 @@ public class LevelTests {
 	[Fact]
 	public void EveryTenthLevelIntroducesTheNewEnemy() {
 		ContinueAt(9, 9);
-		ScareAllVillagers();
+		Play.ScareAllVillagers();
 		Play.Do("tap btnUpgradeHealth", "tap BtnNextLevel");
 		Assert.True(Play.Showing("PanelNewEnemy"));
 		Assert.Equal(Player.PlayerState.Pause, Player._pState);

@@ -166,16 +166,17 @@ public class MenuTests {
 	[Fact]
 	public void MainPanelCreditsSoundPopupsAndExits() {
 		Play.NewGame();
+		AudioListener.volume = 0f;
 		Play.Do("tap MenuTab_close", "tap MenuTab_Main");
 		Assert.True(Play.Showing("PanelMain"));
 		Assert.False(Play.Get<Renderer>("btnAchievements").enabled);
 		Assert.Equal(1f, Play.Get<UIScrollList>("ScrollCredits").ScrollPosition);
-		Assert.Equal("On", Play.Get<UIStateToggleBtn>("btnToggleSound").StateName);
+		Assert.Equal("Off", Play.Get<UIStateToggleBtn>("btnToggleSound").StateName);
+		Play.Do("tap btnToggleSound");
+		Assert.Equal(100f, AudioListener.volume);
 		Play.Do("tap btnToggleSound");
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.Equal(0f, PreviewLabs.PlayerPrefs.GetFloat("volume"));
-		Play.Do("tap btnToggleSound");
-		Assert.Equal(100f, AudioListener.volume);
 		foreach (string popup in new[] { "Instructions", "Tips" }) {
 			Play.Do("tap btn" + popup);
 			Assert.True(Play.Showing("Popup" + (popup == "Tips" ? "TipsList" : popup)));

@@ -53,6 +53,22 @@ public static class Play {
 		Host.Launch();
 	}
 
+	// A launch over a save at that level and highest level, with the sound off.
+	public static void LaunchWithSave(int level, int highlevel) {
+		Launch();
+		PreviewLabs.PlayerPrefs.SetInt("level", level);
+		PreviewLabs.PlayerPrefs.SetInt("highlevel", highlevel);
+		PreviewLabs.PlayerPrefs.SetFloat("volume", 0f);
+		PreviewLabs.PlayerPrefs.Flush();
+		Launch(true);
+	}
+
+	// Every villager left flees, as minions make them.
+	public static void ScareAllVillagers() {
+		Top_Panel.VillagersRunAway(Top_Panel.num_villagers);
+		Do("wait 0");
+	}
+
 	// A new game from the title screen, at level 1.
 	public static void NewGame() {
 		Launch();

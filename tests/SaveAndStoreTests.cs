@@ -6,8 +6,8 @@ using Xunit;
 
 public class SaveAndStoreTests {
 	static void WinWithDefense() {
-		Top_Panel.VillagersRunAway(Top_Panel.num_villagers);
-		Play.Do("wait 0", "tap btnUpgradeDefense", "tap BtnNextLevel");
+		Play.ScareAllVillagers();
+		Play.Do("tap btnUpgradeDefense", "tap BtnNextLevel");
 	}
 
 	[Fact]

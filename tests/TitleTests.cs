@@ -3,19 +3,9 @@ using UnityEngine;
 using Xunit;
 
 public class TitleTests {
-	// A save at level 25, highest level 25, with the sound off.
-	static void LaunchWithSave(int level, int highlevel) {
-		Play.Launch();
-		PlayerPrefs.SetInt("level", level);
-		PlayerPrefs.SetInt("highlevel", highlevel);
-		PlayerPrefs.SetFloat("volume", 0f);
-		PlayerPrefs.Flush();
-		Play.Launch(true);
-	}
-
 	[Fact]
 	public void TitleStartWithASaveOpensTheReachedGroupsAndOffersToResume() {
-		LaunchWithSave(25, 25);
+		Play.LaunchWithSave(25, 25);
 		string show = UnityPlayer.Host.Show();
 		foreach (string group in new[] { "30", "40", "50", "60" }) {
 			Assert.Contains("  Lvl" + group + ": disabled", show);
@@ -41,7 +31,7 @@ public class TitleTests {
 
 	[Fact]
 	public void NewGameOverASaveAsksFirstAndStartsOver() {
-		LaunchWithSave(25, 25);
+		Play.LaunchWithSave(25, 25);
 		Play.Do("tap btnNewGame");
 		Assert.Equal(0, Engine.loadedLevel);
 		Assert.True(Play.Showing("PanelConfirm"));
@@ -57,7 +47,7 @@ public class TitleTests {
 
 	[Fact]
 	public void LevelOneFromTheConfirmPanelKeepsTheHighestLevel() {
-		LaunchWithSave(25, 25);
+		Play.LaunchWithSave(25, 25);
 		Play.Do("tap btnNewGame", "tap btnConfirmLvl1");
 		Assert.Equal("Level 1", Play.Text("TextLvl"));
 		Assert.Equal(25, Player.highlevel);
@@ -66,7 +56,7 @@ public class TitleTests {
 
 	[Fact]
 	public void ContinueLoadsTheSavedLevel() {
-		LaunchWithSave(25, 25);
+		Play.LaunchWithSave(25, 25);
 		Play.Do("tap btnContinue");
 		Assert.Equal("Level 25", Play.Text("TextLvl"));
 		Assert.Equal("Knights: 130", Play.Text("TextVillager"));
@@ -76,7 +66,7 @@ public class TitleTests {
 
 	[Fact]
 	public void LevelSelectStartsAtTheChosenOpenLevel() {
-		LaunchWithSave(25, 25);
+		Play.LaunchWithSave(25, 25);
 		Play.Do("tap btnLevelSelect");
 		Assert.True(Play.Showing("PanelLvlSelect"));
 		Assert.Equal("Lvl30 is disabled\n", UnityPlayer.Host.Command("tap Lvl30"));
@@ -88,14 +78,14 @@ public class TitleTests {
 
 	[Fact]
 	public void LevelSelectStartsAtTheHighestLevel() {
-		LaunchWithSave(12, 25);
+		Play.LaunchWithSave(12, 25);
 		Play.Do("tap btnLevelSelect", "tap LvlHighest", "tap btnStart");
 		Assert.Equal("Level 25", Play.Text("TextLvl"));
 	}
 
 	[Fact]
 	public void LevelSelectOfLevelOneGoesThroughNewGame() {
-		LaunchWithSave(25, 25);
+		Play.LaunchWithSave(25, 25);
 		Play.Do("tap btnLevelSelect", "tap Lvl1", "tap btnStart");
 		Assert.Equal(0, Engine.loadedLevel);
 		Assert.True(Play.Showing("PanelConfirm"));

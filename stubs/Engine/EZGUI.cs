@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 
 public struct POINTER_INFO {
-	public enum INPUT_EVENT { NO_CHANGE, PRESS, RELEASE, TAP, MOVE }
+	public enum INPUT_EVENT { PRESS, TAP }
 	public INPUT_EVENT evt;
 }
 
@@ -28,7 +28,7 @@ public class EZAnimation {
 
 public class SpriteText : MonoBehaviour {
 	public enum Alignment_Type { Left, Center, Right }
-	public enum Anchor_Pos { Upper_Left, Middle_Left, Middle_Center, Middle_Right }
+	public enum Anchor_Pos { Middle_Left, Middle_Right }
 	public string Text = string.Empty;
 	public Color color = Color.white;
 	public Alignment_Type alignment;
@@ -53,7 +53,7 @@ public class PackedSprite : MonoBehaviour {
 /// method to invoke, then returns to NORMAL.
 /// </summary>
 public class UIControl : MonoBehaviour, IUIObject {
-	public enum CONTROL_STATE { NORMAL, OVER, ACTIVE, DISABLED }
+	public enum CONTROL_STATE { NORMAL, ACTIVE }
 	public CONTROL_STATE controlState;
 	bool _enabled = true;
 	public object Data { get; set; }

@@ -53,7 +53,6 @@ namespace UnityEngine {
 		internal bool isPrefab;
 		internal bool persistent;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
 			this.name = name;
 			transform = new Transform();
@@ -99,7 +98,6 @@ namespace UnityEngine {
 				if (!c.Dead)
 					Engine.Call(c, methodName, value);
 		}
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 
 		public static GameObject Find(string name) {
 			foreach (GameObject g in Engine.scene)
@@ -148,7 +146,6 @@ namespace UnityEngine {
 					value.children.Add(this);
 			}
 		}
-		public int childCount { get { return children.Count; } }
 		public void Translate(float x, float y, float z) { position += new Vector3(x, y, z); }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
@@ -174,9 +171,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public class WaitForSeconds : YieldInstruction {
+	public class WaitForSeconds {
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}

@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 
 public class AmazonItem {
-	public string sku, title, price, description;
+	public string sku, title, price;
 	public AmazonItem(string sku, string title, string price) {
 		this.sku = sku;
 		this.title = title;
@@ -15,7 +15,7 @@ public class AmazonItem {
 }
 
 public class AmazonReceipt {
-	public string sku, type, token;
+	public string sku;
 	public AmazonReceipt(string sku) { this.sku = sku; }
 	public override string ToString() { return "<AmazonReceipt> sku: " + sku; }
 }

@@ -14,7 +14,6 @@ namespace Vectrosity {
 		public float lineWidth;
 		public LineType lineType;
 		public Color32 color;
-		public int drawCount;
 
 		public VectorLine(string name, List<Vector3> points, float width, LineType lineType, Joins joins) : this(name, points, null, width, lineType) { }
 		public VectorLine(string name, List<Vector3> points, Texture texture, float width, LineType lineType, Joins joins) : this(name, points, texture, width, lineType) { }
@@ -27,6 +26,6 @@ namespace Vectrosity {
 		}
 
 		public void SetColor(Color32 c) { color = c; }
-		public void Draw() { drawCount++; }
+		public void Draw() { }
 	}
 }

@@ -8,7 +8,6 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour {
 	public enum EaseType { linear, easeOutExpo }
-	public enum LoopType { none, loop }
 
 	string method;
 	Hashtable args;
