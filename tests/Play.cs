@@ -12,10 +12,9 @@ using Xunit;
 
 /// <summary>
 /// Runs the player program in the test's process: each launch starts as a new process would, with
-/// the game's statics as at start and a save folder of its own unless the last one is kept.
+/// the game's statics as at start and an empty save folder unless the last one is kept.
 /// </summary>
 public static class Play {
-	static string saveDir;
 	// What the program printed since the last launch.
 	public static StringWriter Output;
 	static readonly Dictionary<FieldInfo, object> initial = new Dictionary<FieldInfo, object>();
@@ -41,8 +40,9 @@ public static class Play {
 	}
 
 	public static void Launch(bool keepSave = false) {
-		if (!keepSave || saveDir == null) {
-			saveDir = Path.Combine(Path.GetTempPath(), "tilegame-test-" + Guid.NewGuid().ToString("N"));
+		string saveDir = Path.Combine(Path.GetTempPath(), "tilegame-test-" + Environment.ProcessId);
+		if (!keepSave && Directory.Exists(saveDir)) {
+			Directory.Delete(saveDir, true);
 		}
 		Environment.SetEnvironmentVariable("PLAYER_SAVE_DIR", saveDir);
 		foreach (KeyValuePair<FieldInfo, object> f in initial) {
