@@ -112,8 +112,7 @@ public class iTween : MonoBehaviour {
 			done = 0f;
 			return;
 		}
-		stopped = true;
-		Destroy(this);
+		Halt();
 		if (args.ContainsKey("oncomplete"))
 			Target("oncompletetarget").SendMessage((string)args["oncomplete"], args["oncompleteparams"]);
 	}

@@ -223,7 +223,7 @@ namespace UnityPlayer {
 
 			// The pop-ups and panels.
 			UIPanel tips = Panel("PopupTips", null, -100, -270, false);
-			Text("TextTipPopup", string.Empty, tips.gameObject, 0, 0);
+			SpriteText tipText = Text("TextTipPopup", string.Empty, tips.gameObject, 0, 0);
 			UIPanel intro = Panel("PanelIntro", null, 0, 0, false);
 			Text("TextIntro", "The villagers are coming for the castle.  Draw paths across the board to defend it!", intro.gameObject, 0, 50);
 			UIPanel tutorial = Panel("PanelTutorial", null, 0, 0, false);
@@ -326,7 +326,7 @@ namespace UnityPlayer {
 			menuClose.scriptWithMethodToInvoke = menuTabs;
 			Tips tipScript = tips.gameObject.AddComponent<Tips>();
 			tipScript.popupPanel = tips;
-			tipScript.txtMessage = GameObject.Find("TextTipPopup").GetComponent<SpriteText>();
+			tipScript.txtMessage = tipText;
 			Control<UIButton>("btnTipOK", tips.gameObject, 0, -60, tipScript, "OKGoAway");
 			Control<UIButton>("btnIntroClose", intro.gameObject, 0, -100, player, "CloseIntro");
 			Control<UIButton>("btnTutorialPlay", tutorial.gameObject, 0, -100, tutorial.gameObject.AddComponent<Tutorial>(), "StartGame");
