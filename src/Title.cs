@@ -232,12 +232,14 @@ public class Title : MonoBehaviour {
 	public void StartJump() {
 		int curlvl = 1;
 		curlvl = PreviewLabs.PlayerPrefs.GetInt("level");
-		// A current level of 1 goes through the new-game path. Any other value loads the game
-		// scene directly.
+		// A current level of 1 goes through the new-game path. Any other value continues the
+		// saved game and loads the game scene directly.
 		if(curlvl == 1)
 			NewGameConfirm();
-		else
+		else {
+			Global.Continue();
 			StartGame();
+		}
 	}
 	
 	public void StartGame() {

@@ -20,6 +20,9 @@ public class SaveAndStoreTests {
 		GameBoard._curColor = GameBoard.ColorLine.red;
 		WinWithDefense();
 		Assert.Equal("Level 2", Play.Text("TextLvl"));
+		Play.Do("tap MenuTab_close", "tap MenuTab_Main", "tap btnTitle", "tap btnLevelSelect", "tap LvlHighest", "tap btnStart");
+		Assert.Equal("Level 2", Play.Text("TextLvl"));
+		Assert.Equal(2, PlayerPrefs.GetInt("highlevel"));
 		Play.Launch(true);
 		Assert.Equal("Level Select", Play.Text("TxtNew"));
 		Play.Do("tap btnContinue");
