@@ -66,7 +66,7 @@ public class DialogYesNo: MonoBehaviour {
 					// amount is allowed.
 					if ((int)Player.UpgradeData ["Point"] <= Player.curCoins) {
 						Player.totalBonusPoints ++;
-						Player.SetMeters (-(int)Player.UpgradeData ["Point"], GameBoard.TileTypes.Coins);
+						Player.SetMeters (-(int)Player.UpgradeData ["Point"], GameBoard.TileTypes.Coins, true);
 						ching.Play ();
 						Player.StatsData ["usedupgradepoints"] = (int)Player.StatsData ["usedupgradepoints"] + 1;
 						Player.SaveState ();
@@ -74,12 +74,12 @@ public class DialogYesNo: MonoBehaviour {
 				} else if (Player.UpgradeData.ContainsKey ("Premium")) {
 					// Unlike the other branches, this one spends the coins without checking the
 					// balance first.
-					Player.SetMeters (-(int)Player.UpgradeData ["Premium"], GameBoard.TileTypes.Coins);
+					Player.SetMeters (-(int)Player.UpgradeData ["Premium"], GameBoard.TileTypes.Coins, true);
 					Player._premiumLvl = Player.PremiumContent.Upgrade_1;
 					ching.Play ();				
 				} else if (Player.UpgradeData.ContainsKey ("ListItemXVeggies")) {
 					if ((int)Player.UpgradeData ["ListItemXVeggies"] <= Player.curCoins) {
-						Player.SetMeters (-(int)Player.UpgradeData ["ListItemXVeggies"], GameBoard.TileTypes.Coins);
+						Player.SetMeters (-(int)Player.UpgradeData ["ListItemXVeggies"], GameBoard.TileTypes.Coins, true);
 					    Player.MultiVeggies = 10;
 					    ching.Play ();					
 						Player.BonusPanel (health);
@@ -92,7 +92,7 @@ public class DialogYesNo: MonoBehaviour {
 					}
 				} else if (Player.UpgradeData.ContainsKey ("ListItemXCoffins")) {
 					if ((int)Player.UpgradeData ["ListItemXCoffins"] <= Player.curCoins) {
-						Player.SetMeters (-(int)Player.UpgradeData ["ListItemXCoffins"], GameBoard.TileTypes.Coins);
+						Player.SetMeters (-(int)Player.UpgradeData ["ListItemXCoffins"], GameBoard.TileTypes.Coins, true);
 					    Player.MultiCoffins = 10;
 					    ching.Play ();				
 						Player.BonusPanel (defense);
@@ -105,7 +105,7 @@ public class DialogYesNo: MonoBehaviour {
 					}
 				} else if (Player.UpgradeData.ContainsKey ("ListItemXMinions")) {
 					if ((int)Player.UpgradeData ["ListItemXMinions"] <= Player.curCoins) {
-						Player.SetMeters (-(int)Player.UpgradeData ["ListItemXMinions"], GameBoard.TileTypes.Coins);
+						Player.SetMeters (-(int)Player.UpgradeData ["ListItemXMinions"], GameBoard.TileTypes.Coins, true);
                         Player.MultiMinions = 10;
                         ching.Play ();					
 						Player.BonusPanel (minion);

@@ -68,16 +68,17 @@ public class MenuTests {
 	[Fact]
 	public void BuyingAPointAsksFirstThenSpendsTheCoins() {
 		Play.NewGame();
-		Player.curCoins = 600;
+		Player.curCoins = 1100;
+		Player.bonusCoins = 1;
 		Play.Do("tap MenuTab_close", "tap ListItemPoint");
 		Assert.True(Play.Showing("PanelConfirm"));
 		Play.Do("tap btnNo");
 		Assert.False(Play.Showing("PanelConfirm"));
-		Assert.Equal(600, Player.curCoins);
+		Assert.Equal(1100, Player.curCoins);
 		Play.Do("tap ListItemPoint", "tap btnYes");
 		Assert.Equal(100, Player.curCoins);
 		Assert.Equal("Total Upgrade Points: 1", Play.Text("TextPoints"));
-		Assert.Equal("1000", Price("ListItemPoint"));
+		Assert.Equal("1500", Price("ListItemPoint"));
 		Assert.False(Play.Showing("PanelConfirm"));
 	}
 
