@@ -24,6 +24,7 @@ public class LevelTests {
 		Assert.Equal("Farmers: 5", Play.Text("TextVillager"));
 		Assert.NotEmpty(GameObject.FindGameObjectsWithTag("Minion"));
 		Assert.False(Play.Get<UIStateToggleBtn>("btnMinion").controlIsEnabled);
+		Assert.Equal("Disabled", Play.Get<UIStateToggleBtn>("btnMinion").StateName);
 	}
 
 	[Fact]

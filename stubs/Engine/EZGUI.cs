@@ -74,7 +74,8 @@ public class UIControl : MonoBehaviour, IUIObject {
 			return;
 		controlState = CONTROL_STATE.ACTIVE;
 		SendInput(POINTER_INFO.INPUT_EVENT.PRESS);
-		Change();
+		if (controlIsEnabled)
+			Change();
 		SendInput(POINTER_INFO.INPUT_EVENT.TAP);
 		foreach (EZValueChangedDelegate d in changeDelegates.ToArray())
 			d(this);
