@@ -259,7 +259,7 @@ public class Player : MonoBehaviour {
 	public void ToggleSound() {
 		// Toggles between muted and full volume. The choice is saved at once.
 		if(AudioListener.volume == 0)  {
-			AudioListener.volume = 100;
+			AudioListener.volume = 1;
 		} else {
 			AudioListener.volume = 0;
 		}

@@ -52,15 +52,15 @@ public class Title : MonoBehaviour {
 			RemoveLvlSelectItems(highestlvl);
 			
 			GameObject.Find("TxtNew").GetComponent<SpriteText>().Text = "Level Select";
-			//set volume if exists
-			if(PreviewLabs.PlayerPrefs.HasKey("volume")) {
-				AudioListener.volume = PreviewLabs.PlayerPrefs.GetFloat("volume");
-				// Only a volume of exactly 0 is shown as Off.
-				if(AudioListener.volume == 0)
-					sndButton.SetToggleState("Off");
-				else
-					sndButton.SetToggleState("On");
-			}
+		}
+		//set volume if exists
+		if(PreviewLabs.PlayerPrefs.HasKey("volume")) {
+			AudioListener.volume = PreviewLabs.PlayerPrefs.GetFloat("volume");
+			// Only a volume of exactly 0 is shown as Off.
+			if(AudioListener.volume == 0)
+				sndButton.SetToggleState("Off");
+			else
+				sndButton.SetToggleState("On");
 		}
 		
 		UIStateToggleBtn diffButton = GameObject.Find("btnDifficulty").GetComponent<UIStateToggleBtn>();
@@ -222,7 +222,7 @@ public class Title : MonoBehaviour {
 	public void ToggleSound() {
 		// Any non-zero volume counts as on. The new value is saved so that Start can restore it.
 		if(AudioListener.volume == 0)
-			AudioListener.volume = 100;
+			AudioListener.volume = 1;
 		else
 			AudioListener.volume = 0;
 		PreviewLabs.PlayerPrefs.SetFloat("volume", AudioListener.volume);

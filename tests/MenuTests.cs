@@ -174,7 +174,7 @@ public class MenuTests {
 		Assert.Equal(1f, Play.Get<UIScrollList>("ScrollCredits").ScrollPosition);
 		Assert.Equal("Off", Play.Get<UIStateToggleBtn>("btnToggleSound").StateName);
 		Play.Do("tap btnToggleSound");
-		Assert.Equal(100f, AudioListener.volume);
+		Assert.Equal(1f, AudioListener.volume);
 		Play.Do("tap btnToggleSound");
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.Equal(0f, PreviewLabs.PlayerPrefs.GetFloat("volume"));

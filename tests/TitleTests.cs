@@ -124,8 +124,12 @@ public class TitleTests {
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.Equal(0f, PlayerPrefs.GetFloat("volume"));
 		Play.Do("tap btnToggleSound", "tap btnOptionsClose");
-		Assert.Equal(100f, AudioListener.volume);
-		Assert.Equal(100f, PlayerPrefs.GetFloat("volume"));
+		Assert.Equal(1f, AudioListener.volume);
+		Assert.Equal(1f, PlayerPrefs.GetFloat("volume"));
 		Assert.False(Play.Showing("PanelOptions"));
+		Play.Do("tap btnOptions", "tap btnToggleSound");
+		Play.Launch(true);
+		Assert.Equal(0f, AudioListener.volume);
+		Assert.Equal("Off", Play.Get<UIStateToggleBtn>("btnToggleSound").StateName);
 	}
 }
