@@ -14,7 +14,7 @@ public class ButtonMinion : MonoBehaviour {
     public static minionType curMinionType = minionType.Bat;
     public static int curNumFill = 6;
     public static int curScareLvl = 4;
-    public static AudioSource[] release = new AudioSource[7];
+    public static AudioSource[] release = new AudioSource[8];
 	
 	void Start () {
 		IUIObject v = GetComponent<IUIObject>();
@@ -38,6 +38,7 @@ public class ButtonMinion : MonoBehaviour {
 		release[4] = GameObject.Find("Sound_zombie").GetComponent<AudioSource>();
 		release[5] = GameObject.Find("Sound_skeleton").GetComponent<AudioSource>();
 		release[6] = GameObject.Find("Sound_wolf").GetComponent<AudioSource>();
+		release[7] = GameObject.Find("Sound_bats").GetComponent<AudioSource>();
 	}
 	
 	public void CheckMinionReady(){
@@ -110,7 +111,7 @@ public class ButtonMinion : MonoBehaviour {
 			curMinionType = ButtonMinion.minionType.Rat;
 			curScareLvl = 4;
 			curNumFill = 6;
-			btnmat = Resources.Load("btnMinion_bat") as Material;
+			btnmat = Resources.Load("btnMinion_rat") as Material;
 		}
 	    
         minionbutton = GetComponent<UIStateToggleBtn>();

@@ -98,6 +98,7 @@ public class GameBoard : MonoBehaviour {
 		enemy[4] = Resources.Load("TileEnemyHolyWater") as GameObject;
 		enemy[5] = Resources.Load("TileEnemyHammer") as GameObject;
 		enemy[6] = Resources.Load("TileEnemyStake") as GameObject;
+		enemy[7] = Resources.Load("TileEnemyTorch") as GameObject;
 		
 		minionicon[0] = Resources.Load("bat") as GameObject;
 		minionicon[1] = Resources.Load("rat") as GameObject;
@@ -106,6 +107,7 @@ public class GameBoard : MonoBehaviour {
 		minionicon[4] = Resources.Load("zombie") as GameObject;
 		minionicon[5] = Resources.Load("skeleton") as GameObject;
 		minionicon[6] = Resources.Load("wolf") as GameObject;
+		minionicon[7] = Resources.Load("bat") as GameObject;
 		
 		miniontile[0] = Resources.Load("TileMinionBat") as GameObject;
 		miniontile[1] = Resources.Load("TileMinionRat") as GameObject;
@@ -114,6 +116,7 @@ public class GameBoard : MonoBehaviour {
 		miniontile[4] = Resources.Load("TileMinionZombie") as GameObject;
 		miniontile[5] = Resources.Load("TileMinionSkeleton") as GameObject;
 		miniontile[6] = Resources.Load("TileMinionWolf") as GameObject;
+		miniontile[7] = Resources.Load("TileMinionBat") as GameObject;
 		
 		bead1 = GameObject.Find("Sound_bead1").GetComponent<AudioSource>();
 		
