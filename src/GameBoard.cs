@@ -486,11 +486,11 @@ public class GameBoard : MonoBehaviour {
 
                 if (activeTileType == TileTypes.Health)
                 {
-                    healthbarghost.Value -= 1 / (float)Player.maxHealth;
+                    healthbarghost.Value -= itemsToRemove * (Player.bonusHealth + 1) / (float)Player.maxHealth;
                 }
                 if (activeTileType == TileTypes.Defense)
                 {
-                    defensebarghost.Value -= 1 / (float)Player.maxDefense;
+                    defensebarghost.Value -= itemsToRemove * (Player.bonusDefense + 1) / (float)Player.maxDefense;
                 }
             }
         }
@@ -711,17 +711,11 @@ public class GameBoard : MonoBehaviour {
 					Player.SetMeters(offset, matchtype);
 				}
 				
-                // The ghost bars are reset to the real values, which drops the preview added while
-                // dragging.
-                healthbarghost.Value = (float)Player.curHealth / (float)Player.maxHealth;
-                defensebarghost.Value = (float)Player.curDefense / (float)Player.maxDefense;
-				
 				tilematch.Sort();
 				
 				Vector3[] holdpoint = new Vector3[25];
 				
-				// Cleared tiles are hidden with their renderer off. The column pass below relies
-				// on this, through isVisible, to tell them apart from the tiles that stay.
+				// Cleared tiles are hidden with their renderer off.
 				foreach (int i in tilematch)
                 {
 					holdpoint[i-1] = tiles[i-1].gameObject.transform.position;
@@ -745,7 +739,7 @@ public class GameBoard : MonoBehaviour {
 						
 						if (!itemhasmatch) { tiles[c-1].GetComponent<Tile>().ShowDamage(); }
 						
-						if (!tiles[c-1].gameObject.GetComponent<Renderer>().isVisible)
+						if (itemhasmatch)
                         {
                             dropcounter++;
                             
@@ -806,6 +800,10 @@ public class GameBoard : MonoBehaviour {
 					dropcounter = 0;
 				}
 			}
+			// The ghost bars are reset to the real values, which drops the preview added while
+			// dragging, whatever the chain's length.
+			healthbarghost.Value = (float)Player.curHealth / (float)Player.maxHealth;
+			defensebarghost.Value = (float)Player.curDefense / (float)Player.maxDefense;
 		}
 	}
 }

@@ -57,6 +57,7 @@ public class BoardTests {
 		}
 		Assert.Equal(LevelOneBoard, Play.Board());
 		Assert.Equal("100/100", Play.Text("TextHealthPer"));
+		Assert.Equal(1f, Play.Get<UIProgressBar>("BarHealthGhost").Value);
 		Assert.Equal("0", Play.Text("CoinText"));
 		Assert.Equal("Collect: 0 / 6", Play.Text("TextMatches"));
 		Play.Do("tap btnPopupStats");
