@@ -166,14 +166,12 @@ public class UpgradeScrollList : MonoBehaviour
 							{
 								subPanel = pLineColor.GetComponent<UIPanel>();
 							}
-							if (Player._premiumLvl == Player.PremiumContent.Upgrade_1)
+							if (Player._premiumLvl == Player.PremiumContent.Upgrade_1 && subPanel != null)
 							{
 								if (subPanel != null)
 								{
 									subPanel.controlIsEnabled = true;
 								}
-								// This loop runs even when subPanel is null, unlike the locked
-								// branch below, which checks for null first.
 								foreach (Transform child4 in subPanel.transform)
 								{
 									if (child4.GetComponent<UIRadioBtn>() != null)
