@@ -82,9 +82,8 @@ public class Victory : MonoBehaviour
 	{
 		Player._pState = Player.PlayerState.Pause;
 		panel.GetComponent<UIPanel>().BringIn();
-		// Next Level is enabled straight away, so NextLevel can apply whatever upType was left
-		// from an earlier pick, or the default Health.
-		nextlevel.GetComponent<UIStateToggleBtn>().SetToggleState("Enabled");
+		// Next Level stays disabled until SelectUpgrade takes this level's pick.
+		nextlevel.GetComponent<UIStateToggleBtn>().SetToggleState("Disabled");
 		GameObject.Find("btnMinion").GetComponent<UIStateToggleBtn>().controlIsEnabled = false;
 	}
 	

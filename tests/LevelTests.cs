@@ -34,7 +34,7 @@ public class LevelTests {
 		for (int i = 0; i < 3; i++) {
 			Play.ScareAllVillagers();
 			Assert.True(Play.Showing("PanelVictory"));
-			Assert.True(Play.Get<UIStateToggleBtn>("BtnNextLevel").controlIsEnabled);
+			Assert.False(Play.Get<UIStateToggleBtn>("BtnNextLevel").controlIsEnabled);
 			Assert.False(Play.Get<UIStateToggleBtn>("btnMinion").controlIsEnabled);
 			Play.Do("tap btnUpgrade" + options[i], "tap BtnNextLevel");
 			Assert.False(Play.Showing("PanelVictory"));
