@@ -168,10 +168,7 @@ public class UpgradeScrollList : MonoBehaviour
 							}
 							if (Player._premiumLvl == Player.PremiumContent.Upgrade_1 && subPanel != null)
 							{
-								if (subPanel != null)
-								{
-									subPanel.controlIsEnabled = true;
-								}
+								subPanel.controlIsEnabled = true;
 								foreach (Transform child4 in subPanel.transform)
 								{
 									if (child4.GetComponent<UIRadioBtn>() != null)
