@@ -104,15 +104,15 @@ public class Player : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		/* Setup fireworks */
-		fireworks[0] = (GameObject.Find("fireworksblue") as GameObject).GetComponent<ParticleSystem>();
-		fireworks[1] = (GameObject.Find("fireworksred") as GameObject).GetComponent<ParticleSystem>();
-		fireworks[2] = (GameObject.Find("fireworksgreen") as GameObject).GetComponent<ParticleSystem>();
-		fireworks[3] = (GameObject.Find("fireworkswhite") as GameObject).GetComponent<ParticleSystem>();
+		fireworks[0] = GameObject.Find("fireworksblue").GetComponent<ParticleSystem>();
+		fireworks[1] = GameObject.Find("fireworksred").GetComponent<ParticleSystem>();
+		fireworks[2] = GameObject.Find("fireworksgreen").GetComponent<ParticleSystem>();
+		fireworks[3] = GameObject.Find("fireworkswhite").GetComponent<ParticleSystem>();
 		fireworks[0].Stop();
 		fireworks[1].Stop();
 		fireworks[2].Stop();
 		fireworks[3].Stop();
-		fireworkboom = (GameObject.Find("Sound_fireworks") as GameObject).GetComponent<AudioSource>();
+		fireworkboom = GameObject.Find("Sound_fireworks").GetComponent<AudioSource>();
 
 		/* Stats */
 		StatsData = iTween.Hash("coffinmatch", 0, "coinmatch", 0, "veggiematch", 0, "minionmatch", 0, "coinspent", 0, "defeatcount", 0, "damagecount", 0, "vegbonuscount", 0, "coffinbonuscount", 0, "minionbonuscount", 0, "usedupgradepoints", 0, "linecolorchange", 0, "visitstore", 0, "visitupgrades", 0, "visitstats", 0, "tilechainlength", 0, "upgrade2x", 0, "upgrade4x", 0);
@@ -158,33 +158,33 @@ public class Player : MonoBehaviour {
 		curHealth = maxHealth;
 
 		/* Setup Store */
-		coincountobj = (GameObject.Find("CoinText") as GameObject);
+		coincountobj = GameObject.Find("CoinText");
 		coincount = coincountobj.GetComponent<SpriteText>();
 		// N0 output is parsed back in SetMeters after its commas are removed.
 		coincount.Text = string.Empty + curCoins.ToString("N0");
 
 		/* Setup Upgrades */
-		healthcountobj = (GameObject.Find("TextHealthPer") as GameObject);
+		healthcountobj = GameObject.Find("TextHealthPer");
 		healthcount = healthcountobj.GetComponent<SpriteText>();
-		defensecountobj = (GameObject.Find("TextDefensePer") as GameObject);
+		defensecountobj = GameObject.Find("TextDefensePer");
 		defensecount = defensecountobj.GetComponent<SpriteText>();
-		defensecountback = (GameObject.Find("TextDefenseBack") as GameObject).GetComponent<SpriteText>();
-		healthcountback = (GameObject.Find("TextHealthBack") as GameObject).GetComponent<SpriteText>();
+		defensecountback = GameObject.Find("TextDefenseBack").GetComponent<SpriteText>();
+		healthcountback = GameObject.Find("TextHealthBack").GetComponent<SpriteText>();
 		healthcount.Text = curHealth + "/" + maxHealth;
 		defensecount.Text = curDefense + "/" + maxDefense;
 		healthcountback.Text = curHealth + "/" + maxHealth;
 		defensecountback.Text = curDefense + "/" + maxDefense;
 
 
-		btnMinion = (GameObject.Find("btnMinion") as GameObject).GetComponent<ButtonMinion>();
+		btnMinion = GameObject.Find("btnMinion").GetComponent<ButtonMinion>();
 
 		/* Setup Level Display */
-		leveltext = (GameObject.Find("TextLvl") as GameObject).GetComponent<SpriteText>();
+		leveltext = GameObject.Find("TextLvl").GetComponent<SpriteText>();
 		leveltext.Text = "Level " + level;
 
 		// Sets the villager type before it is read for the label and the damage.
 		Villager.SetVillagerType();
-		villagertextobj = (GameObject.Find("TextVillager") as GameObject);
+		villagertextobj = GameObject.Find("TextVillager");
 		villagertext = villagertextobj.GetComponent<SpriteText>();
 		// This "<Type>s: <n>" format is what SetVillagerText and SetMeters parse back.
 		villagertext.Text = Villager.curVillagerType.ToString() + "s: " + Top_Panel.num_villagers;
@@ -194,19 +194,19 @@ public class Player : MonoBehaviour {
 		Bars.SetBars();
 
 		/* Attack Sound */
-		attack = (GameObject.Find("Sound_attack") as GameObject).GetComponent<AudioSource>();
+		attack = GameObject.Find("Sound_attack").GetComponent<AudioSource>();
 
 
 		/* Setup Bonus Panel */
-		farmtextdesc = (GameObject.Find("TextFarmDesc") as GameObject).GetComponent<SpriteText>();
-		banktextdesc = (GameObject.Find("TextBankDesc") as GameObject).GetComponent<SpriteText>();
-		crypttextdesc = (GameObject.Find("TextCryptDesc") as GameObject).GetComponent<SpriteText>();
-		farmtext = (GameObject.Find("TextFarm") as GameObject).GetComponent<SpriteText>();
-		banktext = (GameObject.Find("TextBank") as GameObject).GetComponent<SpriteText>();
-		crypttext = (GameObject.Find("TextCrypt") as GameObject).GetComponent<SpriteText>();
-		match = (GameObject.Find("TextMatches") as GameObject).GetComponent<SpriteText>();
-		scare = (GameObject.Find("TextScareLvl") as GameObject).GetComponent<SpriteText>();
-		totaltext = (GameObject.Find("TextPoints") as GameObject).GetComponent<SpriteText>();
+		farmtextdesc = GameObject.Find("TextFarmDesc").GetComponent<SpriteText>();
+		banktextdesc = GameObject.Find("TextBankDesc").GetComponent<SpriteText>();
+		crypttextdesc = GameObject.Find("TextCryptDesc").GetComponent<SpriteText>();
+		farmtext = GameObject.Find("TextFarm").GetComponent<SpriteText>();
+		banktext = GameObject.Find("TextBank").GetComponent<SpriteText>();
+		crypttext = GameObject.Find("TextCrypt").GetComponent<SpriteText>();
+		match = GameObject.Find("TextMatches").GetComponent<SpriteText>();
+		scare = GameObject.Find("TextScareLvl").GetComponent<SpriteText>();
+		totaltext = GameObject.Find("TextPoints").GetComponent<SpriteText>();
 		totaltext.Text = "Total Upgrade Points: " + totalBonusPoints.ToString();
 		farmtextdesc.Text = "Veggie Bonus: " + bonusHealth + " of 3";
 		banktextdesc.Text = "Coin Bonus: " + bonusCoins + " of 3";
@@ -288,8 +288,8 @@ public class Player : MonoBehaviour {
 			}
 			
 			if (TIP.Length > 0) {
-				var tippanel = GameObject.Find("PopupTips") as GameObject;
-				var tiptext = GameObject.Find("TextTipPopup") as GameObject;
+				var tippanel = GameObject.Find("PopupTips");
+				var tiptext = GameObject.Find("TextTipPopup");
 				tiptext.GetComponent<SpriteText> ().Text = TIP;
 	
 				// Tips "1" and "1a" place the tip panel directly. Other tips slide in with
@@ -792,7 +792,7 @@ public class Player : MonoBehaviour {
 		if(curHealth <= 0 && !endlevel) {
 			endlevel = true;
 			_pState = PlayerState.Pause;
-			GameObject coinLoss = GameObject.Find("txtCoinLoss") as GameObject;
+			GameObject coinLoss = GameObject.Find("txtCoinLoss");
 			coinLoss.GetComponent<SpriteText>().Text = "No coins were collected this round.";
 			Loss.OpenPanel();
 		}
@@ -800,7 +800,7 @@ public class Player : MonoBehaviour {
 		if (_pState == PlayerState.Win && !endlevel) {
 			endlevel = true;
 			_pState = PlayerState.Pause;
-			(btnMinion.GetComponent<UIStateToggleBtn>() as UIStateToggleBtn).SetToggleState("Disabled");
+			btnMinion.GetComponent<UIStateToggleBtn>().SetToggleState("Disabled");
 			curMinion = 0;
 			// Only the first clear of the highest reached level gets the bonus panels. Replays
 			// open the no-bonus panel.
@@ -809,14 +809,14 @@ public class Player : MonoBehaviour {
 					Victory.OpenEndPanel();
 					// Entries 0-3 are replaced by the end-scene systems. Later Play and Stop calls
 					// on them act on the end fireworks.
-					fireworks[0] = (GameObject.Find("endfireworksblue") as GameObject).GetComponent<ParticleSystem>();
-					fireworks[1] = (GameObject.Find("endfireworksred") as GameObject).GetComponent<ParticleSystem>();
-					fireworks[2] = (GameObject.Find("endfireworksgreen") as GameObject).GetComponent<ParticleSystem>();
-					fireworks[3] = (GameObject.Find("endfireworkswhite") as GameObject).GetComponent<ParticleSystem>();
-					fireworks[4] = (GameObject.Find("endfireworksblue2") as GameObject).GetComponent<ParticleSystem>();
-					fireworks[5] = (GameObject.Find("endfireworksred2") as GameObject).GetComponent<ParticleSystem>();
-					fireworks[6] = (GameObject.Find("endfireworksgreen2") as GameObject).GetComponent<ParticleSystem>();
-					fireworks[7] = (GameObject.Find("endfireworkswhite2") as GameObject).GetComponent<ParticleSystem>();
+					fireworks[0] = GameObject.Find("endfireworksblue").GetComponent<ParticleSystem>();
+					fireworks[1] = GameObject.Find("endfireworksred").GetComponent<ParticleSystem>();
+					fireworks[2] = GameObject.Find("endfireworksgreen").GetComponent<ParticleSystem>();
+					fireworks[3] = GameObject.Find("endfireworkswhite").GetComponent<ParticleSystem>();
+					fireworks[4] = GameObject.Find("endfireworksblue2").GetComponent<ParticleSystem>();
+					fireworks[5] = GameObject.Find("endfireworksred2").GetComponent<ParticleSystem>();
+					fireworks[6] = GameObject.Find("endfireworksgreen2").GetComponent<ParticleSystem>();
+					fireworks[7] = GameObject.Find("endfireworkswhite2").GetComponent<ParticleSystem>();
 					fireworks[0].Play();
 					fireworks[1].Play();
 					fireworks[2].Play();
@@ -898,7 +898,7 @@ public class Player : MonoBehaviour {
 		CheckPremiumContent();
 		Coins.coincount.Text = string.Empty + curCoins.ToString("N0");
 		coincount.Text = string.Empty + curCoins.ToString("N0");
-		(btnMinion.GetComponent<UIStateToggleBtn>() as UIStateToggleBtn).controlIsEnabled = false;
+		btnMinion.GetComponent<UIStateToggleBtn>().controlIsEnabled = false;
 		Villager.SetVillagerType();
 		leveltext.Text = "Level " + level;
 		Top_Panel.CreateVillagersForLevel(level);
@@ -921,7 +921,7 @@ public class Player : MonoBehaviour {
 		// restored elsewhere when that panel closes.
 		if(level % 10 == 0) {
 			_pState = PlayerState.Pause;
-			UIPanel intro = (GameObject.Find("PanelNewEnemy") as GameObject).GetComponent<UIPanel>();
+			UIPanel intro = GameObject.Find("PanelNewEnemy").GetComponent<UIPanel>();
 			GameObject attacktile = (GameObject)Instantiate (GameBoard.SetTile(GameBoard.TileTypes.Enemy), new Vector3(intro.transform.position.x - 215f, intro.transform.position.y - 30f, intro.transform.position.z - 0.1f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 			attacktile.name = "newattacktile";
 			attacktile.transform.parent = intro.transform;
@@ -934,9 +934,9 @@ public class Player : MonoBehaviour {
 			GameObject ally = (GameObject)Instantiate (GameBoard.SetTile(GameBoard.TileTypes.Minion), new Vector3(intro.transform.position.x - 215f, intro.transform.position.y - 230f, intro.transform.position.z - 9.8f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
 			ally.name = "newally";
 			ally.transform.parent = intro.transform;
-			SpriteText txtdmg = (GameObject.Find("txtNewDmg") as GameObject).GetComponent<SpriteText>();
-			SpriteText txtenemy = (GameObject.Find("txtNewEnemy") as GameObject).GetComponent<SpriteText>();
-			SpriteText txtminion = (GameObject.Find("txtNewMinion") as GameObject).GetComponent<SpriteText>();
+			SpriteText txtdmg = GameObject.Find("txtNewDmg").GetComponent<SpriteText>();
+			SpriteText txtenemy = GameObject.Find("txtNewEnemy").GetComponent<SpriteText>();
+			SpriteText txtminion = GameObject.Find("txtNewMinion").GetComponent<SpriteText>();
 			// The damage shown is the same enum value used per enemy in SetMeters.
 			txtdmg.Text = "New Attack:" + System.Environment.NewLine + Villager.curVillagerType.GetHashCode() + " Damage each!";
 			txtenemy.Text = "New Enemy:" + System.Environment.NewLine + Villager.curVillagerType.ToString() + "!";
@@ -949,7 +949,7 @@ public class Player : MonoBehaviour {
 			// the panel.
 			Destroy(attacktile.GetComponent<Tile>());
 			Destroy(ally.GetComponent<Tile>());
-			(btnMinion.GetComponent<Renderer>() as Renderer).material.color = new Color(0.5f, 0.5f, 0.5f, 1f);
+			btnMinion.GetComponent<Renderer>().material.color = new Color(0.5f, 0.5f, 0.5f, 1f);
 		
 			intro.BringIn();
 		}
