@@ -38,7 +38,7 @@ public class Player : MonoBehaviour {
 	public static int level = 1;
 	public static int highlevel = 1;
 	/// <summary>
-	/// It must match the literal 69 in PlayerNextLevel and in the achievement switch in SetLevel.
+	/// It must match the literal 69 in the achievement switch in SetLevel.
 	/// </summary>
 	private static int _endLevel = 69;
 	public static int currency = 0;
@@ -983,7 +983,7 @@ public class Player : MonoBehaviour {
 		// Beating level 69 wraps back to level 1 and raises hasCompleted. A nonzero hasCompleted
 		// stops auto tips and the first-run coin grant. SaveState does not write hasCompleted, so
 		// it starts at 0 on each launch.
-		if(level == 69) {
+		if(level == _endLevel) {
 			hasCompleted++; //Game has been completed
 			return 1;
 		} else { //They haven't completed the game yet, but have made it to a later level.
