@@ -124,7 +124,7 @@ public class UpgradeScrollList : MonoBehaviour
 								textObj.Text = Color.white + "5000";
 							}
 							Hashtable default_dat = new Hashtable();
-							default_dat.Add("Premium", (int)5000);
+							default_dat.Add("Premium", 5000);
 							btnObj.Data = default_dat;
 							// The row is disabled both when coins are short and when Upgrade_1 is
 							// already owned; only the label tells the two cases apart.
@@ -220,23 +220,23 @@ public class UpgradeScrollList : MonoBehaviour
 					}
 					// Keys are button names and values are prices; the hashtable is used as a
 					// name-to-cost lookup.
-					Hashtable k = iTween.Hash("ListItemXCoffins",100,"ListItemXVeggies",100,"ListItemXMinions",100);
-					if (k.ContainsKey(btnObj.name))
+					Hashtable prices = iTween.Hash("ListItemXCoffins",100,"ListItemXVeggies",100,"ListItemXMinions",100);
+					if (prices.ContainsKey(btnObj.name))
 					{
 						foreach (Transform child3 in btnObj.transform)
 						{
 							if (child3.name == "textUpgradeBuy")
 							{
 								SpriteText textObj = child3.GetComponent<SpriteText>();
-								textObj.Text = (k[btnObj.name]).ToString();
+								textObj.Text = (prices[btnObj.name]).ToString();
 							}
 						}
 						Hashtable default_dat2 = new Hashtable();
-						default_dat2.Add(btnObj.name, (int)k[btnObj.name]);
+						default_dat2.Add(btnObj.name, (int)prices[btnObj.name]);
 						btnObj.Data = default_dat2;
 						// Any active bonus blocks buying another of these three items, so only one
 						// can be running at a time.
-						if (Player.curCoins < int.Parse(k[btnObj.name].ToString()) || Player.GetActiveBonus() > 0)
+						if (Player.curCoins < int.Parse(prices[btnObj.name].ToString()) || Player.GetActiveBonus() > 0)
 						{
 							foreach (Transform child3 in btnObj.transform)
 							{
@@ -283,11 +283,11 @@ public class UpgradeScrollList : MonoBehaviour
 		// The app-store panel is shown only on the Android and Web builds.
 		if (Global._currentVersion == Global.BuildVersion.AndroidFree || Global._currentVersion == Global.BuildVersion.AndroidPaid || Global._currentVersion == Global.BuildVersion.Web)
 		{
-			GameObject upgradepanel = GameObject.Find("PanelAppStore");
-			if (upgradepanel != null)
+			GameObject appstore = GameObject.Find("PanelAppStore");
+			if (appstore != null)
 			{
-				UIPanel panika = upgradepanel.GetComponent<UIPanel>();
-				panika.BringIn();
+				UIPanel appstorepanel = appstore.GetComponent<UIPanel>();
+				appstorepanel.BringIn();
 			}
 		}
 	}
