@@ -15,13 +15,13 @@ public class ButtonMenu : MonoBehaviour {
 			if(obj.name.Contains("MenuTab_close") || obj.name.Contains("Coin")){
 				//within the menu! use this one
 				UIPanelManager menu = GameObject.Find("Menu_UIPanelManager").GetComponent<UIPanelManager>();
-				UIPanel menuButton = GameObject.Find("MenuTabs").GetComponent<UIPanel>();
+				UIPanel menuTabs = GameObject.Find("MenuTabs").GetComponent<UIPanel>();
 				
 				if(menubtn.StateName == "Closed")
 				{
 					//close the menu
 					menu.Dismiss();
-					menuButton.Dismiss();
+					menuTabs.Dismiss();
 					//return control to playing state
 					Player._pState = Player.PlayerState.Playing;
 				}
@@ -44,7 +44,7 @@ public class ButtonMenu : MonoBehaviour {
 						iTween.Stop (obj.gameObject);
 						curPanel = 0;
 						menu.BringInImmediate("PanelUpgrade");
-						foreach(Transform child in menuButton.transform)
+						foreach(Transform child in menuTabs.transform)
 						{
 							if (child.GetComponent<UIPanelTab>() != null){
 								if (child.name == "MenuTab_Upgrade")
@@ -56,7 +56,7 @@ public class ButtonMenu : MonoBehaviour {
 					}
 					else
 						menu.BringInImmediate(curPanel);
-					menuButton.BringIn();
+					menuTabs.BringIn();
 					
 					if(curPanel == 0)
 					{

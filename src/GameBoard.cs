@@ -192,24 +192,24 @@ public class GameBoard : MonoBehaviour {
 		Vector3 offscreen_vector = new Vector3(x_offset,(top_y+y_offset),origin_z);
 		
 		GameObject newobject = SetTile(tiletype);
-		GameObject gameObject = null;
+		GameObject tile = null;
 		
 		if (newobject != null) {
 			// Each SetTile result is a prefab, so it is cloned here and never placed itself.
-			gameObject = (GameObject)Instantiate(newobject,offscreen_vector,Quaternion.Euler(0,0,0));
-    		gameObject.GetComponent<Tile>().SetID(pos_id);
+			tile = (GameObject)Instantiate(newobject,offscreen_vector,Quaternion.Euler(0,0,0));
+    		tile.GetComponent<Tile>().SetID(pos_id);
     		
-            gameObject.GetComponent<Tile>().SetEndpoint(new_vector.y);
-            gameObject.GetComponent<Tile>().SetState(Tile.tileState.Dropping);
+            tile.GetComponent<Tile>().SetEndpoint(new_vector.y);
+            tile.GetComponent<Tile>().SetState(Tile.tileState.Dropping);
             Hashtable arguments = iTween.Hash("position",new_vector,"speed",tile_move_speed,"easetype",iTween.EaseType.easeOutExpo);
-            iTween.MoveTo(gameObject,arguments);
+            iTween.MoveTo(tile,arguments);
             bead1.Play();
     		
-    		gameObject.GetComponent<Tile>().SetStateCurrent();
+    		tile.GetComponent<Tile>().SetStateCurrent();
 		}
 		newobject = null;
 		
-		return gameObject;
+		return tile;
 	}
 	
 	private static void CreateBoardTiles()

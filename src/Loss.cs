@@ -5,13 +5,13 @@ public class Loss : MonoBehaviour
 	/// Static so the static OpenPanel can reach them; Start must run before OpenPanel, or these are
 	/// still null.
 	/// </summary>
-	static GameObject nextlevel;
+	static GameObject restartlevel;
     static GameObject panel;
 	
 	void Start () 
 	{
-		nextlevel=GameObject.Find("BtnRestartLevel");
-		nextlevel.GetComponent<UIStateToggleBtn>().SetToggleState("Disabled");
+		restartlevel=GameObject.Find("BtnRestartLevel");
+		restartlevel.GetComponent<UIStateToggleBtn>().SetToggleState("Disabled");
 		panel=GameObject.Find("PanelLose");
 		panel.GetComponent<UIPanel>().Dismiss();
 	}
@@ -21,7 +21,7 @@ public class Loss : MonoBehaviour
 	/// </summary>
 	public void NextLevel()
 	{
-		nextlevel.GetComponent<UIStateToggleBtn>().SetToggleState("Disabled");
+		restartlevel.GetComponent<UIStateToggleBtn>().SetToggleState("Disabled");
 		panel.GetComponent<UIPanel>().Dismiss();
 		Player.ResetLevel(0);
 	}
@@ -32,7 +32,7 @@ public class Loss : MonoBehaviour
 		// shown.
 		Player._pState=Player.PlayerState.Pause;
         panel.GetComponent<UIPanel>().BringIn();
-        nextlevel.GetComponent<UIStateToggleBtn>().SetToggleState("Enabled");
+        restartlevel.GetComponent<UIStateToggleBtn>().SetToggleState("Enabled");
         GameObject.Find("btnMinion").GetComponent<UIStateToggleBtn>().controlIsEnabled=false;
 
 	}
