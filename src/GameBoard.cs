@@ -207,7 +207,6 @@ public class GameBoard : MonoBehaviour {
     		
     		tile.GetComponent<Tile>().SetStateCurrent();
 		}
-		newobject = null;
 		
 		return tile;
 	}
@@ -504,9 +503,7 @@ public class GameBoard : MonoBehaviour {
     private static bool checkAdjacentTile(int id)
     {
         bool returnvalue = false;
-        int[] checkarray = new int[] { -1, -4, -5, -6, 1, 4, 5, 6 };
-
-        checkarray = CheckTileRange((int)activeTileList[activeTileList.Count - 1]);
+        int[] checkarray = CheckTileRange((int)activeTileList[activeTileList.Count - 1]);
 
         foreach (int i in checkarray)
         {
@@ -528,9 +525,7 @@ public class GameBoard : MonoBehaviour {
 	{
 		bool returnvalue = false;
 		
-		int[] checkarray = new int[8];
-		
-		checkarray = CheckTileRange(id);		
+		int[] checkarray = CheckTileRange(id);
 		
 		string tilecheck = tiles[id-1].tag;
 		int matchcounter = 0;
@@ -782,7 +777,6 @@ public class GameBoard : MonoBehaviour {
 							newTile.SetState(Tile.tileState.Dropping);
 							newTile.SetEndpoint((tiles[c-1].gameObject.transform.position.y-(dropcounter*tilewidth)));
 							newTile.SetID(c-dropcounter);
-							tiles[(c-dropcounter)-1] = null;
 							tiles[(c-dropcounter)-1] = tiles[c-1];
 							Hashtable args = iTween.Hash("amount",new Vector3(0,-(dropcounter*tilewidth),0),"speed",tile_move_speed,"oncomplete","SetStateCurrent","oncompletetarget",newTile.gameObject);
 							iTween.MoveBy(tiles[c-1].gameObject,args);

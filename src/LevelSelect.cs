@@ -48,11 +48,9 @@ public class LevelSelect : MonoBehaviour {
 		    }
 			else if(lvlselect.gameObject.name.Contains("LvlHighest"))
 			{
-			    int high=1;
-			    // Overwrites the default of 1; if "highlevel" was never saved, the result depends
-			    // on GetInt's default, and a 0 means nothing is stored.
-			    high=PreviewLabs.PlayerPrefs.GetInt("highlevel");
-				lvl=high;
+			    // If "highlevel" was never saved, the result is GetInt's default, and a 0 means
+			    // nothing is stored.
+			    lvl=PreviewLabs.PlayerPrefs.GetInt("highlevel");
 			}
 			
 			// Zero means no recognised button name, so the saved level is left as it was.

@@ -93,16 +93,15 @@ public class Title : MonoBehaviour {
 	/// another pair of locks.
 	/// </summary>
 	public void AddPadlock(UIListItemContainer container) {
-		GameObject _prefab = locksprite;
 		GameObject lock_villager, lock_ally;
-		lock_villager = (GameObject) Instantiate(_prefab, 
+		lock_villager = (GameObject) Instantiate(locksprite, 
 			new Vector3(container.transform.position.x - 173, container.transform.position.y + 13, container.transform.position.z - 1), 
 		    Quaternion.Euler(0, 0, 0)) ;
 		lock_villager.name = "lockvillager";
 		container.AddChild(lock_villager);
 		lock_villager.transform.parent = container.transform;
 		
-		lock_ally = (GameObject) Instantiate(_prefab, 
+		lock_ally = (GameObject) Instantiate(locksprite, 
 			new Vector3(container.transform.position.x + 135, container.transform.position.y + 13, container.transform.position.z - 1),
 				Quaternion.Euler(0, 0, 0)) ;
 		lock_ally.name = "lockally";
@@ -230,8 +229,7 @@ public class Title : MonoBehaviour {
 	}
 	
 	public void StartJump() {
-		int curlvl = 1;
-		curlvl = PreviewLabs.PlayerPrefs.GetInt("level");
+		int curlvl = PreviewLabs.PlayerPrefs.GetInt("level");
 		// A current level of 1 goes through the new-game path. Any other value continues the
 		// saved game and loads the game scene directly.
 		if(curlvl == 1)

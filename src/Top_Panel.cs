@@ -30,8 +30,7 @@ public class Top_Panel : MonoBehaviour {
 		
 		CreateVillagersForLevel(Player.level);
 		
-		int curdiff = 0;
-		curdiff = PreviewLabs.PlayerPrefs.GetInt("difficulty");
+		int curdiff = PreviewLabs.PlayerPrefs.GetInt("difficulty");
 		// Difficulty 1 brings in the evil trees and tints the panel.
 		if(curdiff == 1) {
 			eviltrees.BringIn();
