@@ -89,9 +89,9 @@ public class Tile : MonoBehaviour {
 	void  Update (){ 
 		Vector2 touchPos;
 	    TouchManager.GetTouchPos(0, out touchPos);
-	    Vector3 touchPos1 = Camera.main.ScreenToWorldPoint(touchPos);
+	    Vector3 touchWorldPos = Camera.main.ScreenToWorldPoint(touchPos);
 	    // Uses the tile's own depth so the bounds test depends only on x and y.
-	    touchPos1.z = GetComponent<Renderer>().bounds.center.z;
+	    touchWorldPos.z = GetComponent<Renderer>().bounds.center.z;
 		TouchPhaseEnum tp;
 		TouchManager.GetTouchPhase(0,out tp);
 		//update the dropping state if the game is in play
@@ -103,7 +103,7 @@ public class Tile : MonoBehaviour {
 		// Phase handling runs only when TouchManager reports a touch on finger 0.
 		if(TouchManager.GetTouchPhase(0,out tp))
 		{
-	        if((GetComponent<Renderer>().bounds.Contains(touchPos1) && !isMoving))
+	        if((GetComponent<Renderer>().bounds.Contains(touchWorldPos) && !isMoving))
 		    {
 				if (Player._pState != Player.PlayerState.Pause && Player._pState != Player.PlayerState.Win && Player._pState != Player.PlayerState.Lose)
 				{ 

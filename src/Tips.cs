@@ -42,8 +42,8 @@ public class Tips : MonoBehaviour {
                 Player.SetMeters(100,GameBoard.TileTypes.Coins,true);
                 GameObject coin = GameObject.Find("Coin");
 		        // Looping punch keeps the coin meter pulsing as a hint.
-		        Hashtable parameters1 = iTween.Hash("amount", new Vector3(0.75f,0.75f,0), "time", 1.5f, "looptype", "loop");
-                iTween.PunchScale(coin,parameters1);
+		        Hashtable parameters = iTween.Hash("amount", new Vector3(0.75f,0.75f,0), "time", 1.5f, "looptype", "loop");
+                iTween.PunchScale(coin,parameters);
                 Player._pState = Player.PlayerState.Playing;
             }
 			leveltips=Player.level;

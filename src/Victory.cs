@@ -98,10 +98,10 @@ public class Victory : MonoBehaviour
 	public static void OpenEndPanel()
 	{
 		Player._pState = Player.PlayerState.Pause;
-		UIPanel panel2 = GameObject.Find("PanelEnd").GetComponent<UIPanel>();
-		panel2.BringIn();
-		UIStateToggleBtn go = GameObject.Find("BtnTitle").GetComponent<UIStateToggleBtn>();
-		go.SetToggleState("Enabled");
+		UIPanel endpanel = GameObject.Find("PanelEnd").GetComponent<UIPanel>();
+		endpanel.BringIn();
+		UIStateToggleBtn btntitle = GameObject.Find("BtnTitle").GetComponent<UIStateToggleBtn>();
+		btntitle.SetToggleState("Enabled");
 	}
 
 	public void TitleScreen()
